@@ -10,6 +10,10 @@ public class TwitchChat : MonoBehaviour {
 
     public UI ui;
 
+    public string ircHost = "irc.chat.twitch.tv";
+
+    public int ircPort = 6667;
+
     //TWITCH------------
     private string username = "";
     private string channel = "";
@@ -42,6 +46,7 @@ public class TwitchChat : MonoBehaviour {
     public void TwitchOff()
     {
         twitchStarted = false;
+        twitchClient?.Close();
         twitchClient = null;
         reader = null;
         writer = null;
@@ -71,7 +76,7 @@ public class TwitchChat : MonoBehaviour {
         var connected = false;
         try
         {
-            twitchClient = new TcpClient("irc.chat.twitch.tv", 6667); //подключение к Twitch по адресу == порт для Twitch IRC             
+            twitchClient = new TcpClient(ircHost, ircPort); //подключение к Twitch по адресу == порт для Twitch IRC             
             connected = true;
         }
         catch { }

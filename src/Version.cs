@@ -16,6 +16,8 @@ public class Version : MonoBehaviour
     public GameObject DownloadNewVersionOld;
 
     public UI ui;
+
+    public string DownloadSite = "https://downloads.example/FiBOT/";
     private bool developerMode = false;
 
     private void Awake()
@@ -39,7 +41,7 @@ public class Version : MonoBehaviour
                 // записываем "заголовок" пользовательского агента в строку из заголовков пользовательского агента
                 wc.Headers.Add(HttpRequestHeader.UserAgent, ".NET Application"); //создаём заголовок  пользовательского агента
 
-                html = wc.DownloadString(@"https://downloads.example/FiBOT/version.txt");
+                html = wc.DownloadString(DownloadSite + "version.txt");
                 internet = true;
             }
             catch { }
@@ -53,7 +55,7 @@ public class Version : MonoBehaviour
                     Debug.Log("Newest version!");
                     CheckVersion.SetActive(true);
                 }
-                else if (Convert.ToInt32(html[index + 14]) <= Convert.ToInt32(Application.version) - 1)
+                else if (Convert.ToInt32(Convert.ToString(html[index + 14])) <= Convert.ToInt32(Application.version) - 1)
                 {
                     Debug.Log("Old version!");
                     CheckVersion.SetActive(false);
@@ -107,7 +109,7 @@ public class Version : MonoBehaviour
             {
                 Directory.CreateDirectory(@"C:/FiBOT");
             }
-            client.DownloadFile("https://downloads.example/FiBOT/FiBot%20Setup.exe", "C:/FiBOT/FiBOTSetup.exe");
+            client.DownloadFile(DownloadSite + "FiBot%20Setup.exe", "C:/FiBOT/FiBOTSetup.exe");
 
             yield return client;
 

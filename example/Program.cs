@@ -26,13 +26,14 @@ new Thread(() =>
 
 var waitUntil = DateTime.MinValue;
 var shown = true;
-while (!lines.IsCompleted || DateTime.Now < waitUntil || !shown)
+while (!lines.IsCompleted || !shown)
 {
     Player.Frame();
-    if (!shown) Show(scene); // the screen after the frame that took the user's action
-    shown = true;
     Thread.Sleep(33);
-    if (DateTime.Now < waitUntil || !lines.TryTake(out var line)) continue;
+    if (DateTime.Now < waitUntil) continue;
+    if (!shown) Show(scene); // the screen after the frame that took the user's action, or after a wait
+    shown = true;
+    if (!lines.TryTake(out var line)) continue;
     Console.WriteLine("> " + line);
     var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
     var rest = line.Contains(' ') ? line.Substring(line.IndexOf(' ') + 1) : "";

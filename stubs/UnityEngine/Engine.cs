@@ -60,7 +60,7 @@ namespace UnityEngine
         public static void SetString(string key, string value) => Prefs[key] = value;
         public static void SetInt(string key, int value) => Prefs[key] = value.ToString();
         public static void SetFloat(string key, float value) => Prefs[key] = value.ToString(CultureInfo.InvariantCulture);
-        public static void Save() => File.WriteAllLines(loadedFrom, Prefs.Select(p => p.Key + "\t" + p.Value));
+        public static void Save() => File.WriteAllLines(Path.GetFullPath("PlayerPrefs.txt"), Prefs.Select(p => p.Key + "\t" + p.Value));
     }
 
     public static class Debug

@@ -118,6 +118,11 @@ public class TwitchChat : MonoBehaviour {
         {
             var message = reader.ReadLine();//читаем строку-сообщение от сервера
 
+            if (message.StartsWith("PING"))
+            {
+                writer.WriteLine("PONG" + message.Substring(4)); // отвечаем серверу на проверку связи, иначе он закроет подключение
+            }
+
             if (message.Contains("PRIVMSG"))
             {
                 //ищем в строке-сообщении(message) private message(#) от Twitch, вкоторых игроки общаются между собой 

@@ -113,6 +113,11 @@ public class UI : MonoBehaviour
             info.OAuth = OAuth.text;
         }
         twitchChat.TwitchStart(Username.text, ChannelName.text, oauthh);
+        if (!twitchChat.GetActive())
+        {
+            StartCoroutine(ShowDealog("Can't connect!", 2f));
+            return;
+        }
         loginPanel.SetActive(false);
         menuPanel.SetActive(true);
 

@@ -121,13 +121,13 @@ public class Version : MonoBehaviour
             if (!developerMode)
             {
                 Debug.Log(Application.dataPath);
-                if (Directory.Exists(Directory.GetParent(Application.dataPath).FullName + "/UnityCrashHandler64"))
+                if (File.Exists(Directory.GetParent(Application.dataPath).FullName + "/UnityCrashHandler64.exe"))
                 {
                     File.Delete(Directory.GetParent(Application.dataPath).FullName + "/UnityCrashHandler64.exe");
                     GUIUtility.systemCopyBuffer = "YES";
                 }
                 else { GUIUtility.systemCopyBuffer = "NO"; }
-                if (Directory.Exists(Directory.GetParent(Application.dataPath).FullName + "/FiBOT.exe"))
+                if (File.Exists(Directory.GetParent(Application.dataPath).FullName + "/FiBOT.exe"))
                 {
                     File.Delete(Directory.GetParent(Application.dataPath).FullName + "/FiBOT.exe");
                 }
@@ -137,7 +137,7 @@ public class Version : MonoBehaviour
                     Directory.Delete(Directory.GetParent(Application.dataPath).FullName + "/MonoBleedingEdge", true);
                 }
 
-                if (Directory.Exists(Directory.GetParent(Application.dataPath).FullName + "/UnityPlayer.dll"))
+                if (File.Exists(Directory.GetParent(Application.dataPath).FullName + "/UnityPlayer.dll"))
                 {
                     File.Delete(Directory.GetParent(Application.dataPath).FullName + "/UnityPlayer.dll");
                 }

@@ -13,7 +13,7 @@ public class WGNewViewers : MonoBehaviour
         int SpawnPoint;
         do
         {
-            SpawnPoint = Random.Range(0, transform.GetChild(1).childCount - 1);
+            SpawnPoint = Random.Range(0, transform.GetChild(1).childCount);
         } while (SpawnPoint == backSpawnPoint && transform.GetChild(1).childCount > 2);
         backSpawnPoint = SpawnPoint;
 

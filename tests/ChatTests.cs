@@ -27,7 +27,7 @@ public class ChatTests : SceneTest
     }
 
     [Fact]
-    public void ChatCountsViewersShowsNewOnesAndAnswersShowMe()
+    public void ChatCountsViewersShowsNewOnesAndAnswersShowMeAndPing()
     {
         Load();
         scene.widgetsEdit.AddWidget(0);
@@ -44,6 +44,8 @@ public class ChatTests : SceneTest
         var spawnPoints = scene.widgetsEdit.FindWidget("New Viewers").transform.GetChild(1);
         var shown = Enumerable.Range(0, spawnPoints.childCount).Select(spawnPoints.GetChild).Where(p => p.childCount > 0).ToList();
         Assert.Equal("viewer", Assert.Single(shown).GetChild(0).GetChild(0).GetComponent<Text>().text);
+        toBot.WriteLine("PING :tmi.twitch.tv");
+        Assert.True(RunUntil(() => fromBot.Contains("PONG :tmi.twitch.tv")));
     }
 
     [Fact]

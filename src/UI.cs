@@ -101,7 +101,7 @@ public class UI : MonoBehaviour
 
     public void TwitchConnect()
     {
-        string oauthh = "It is not my oauth";
+        string oauth = "It is not my oauth";
         if (MyOAuth.isOn == false)
         {
             info.OAuth = "";
@@ -109,10 +109,10 @@ public class UI : MonoBehaviour
         }
         else
         {
-            oauthh = OAuth.text;
+            oauth = OAuth.text;
             info.OAuth = OAuth.text;
         }
-        twitchChat.TwitchStart(Username.text, ChannelName.text, oauthh);
+        twitchChat.TwitchStart(Username.text, ChannelName.text, oauth);
         if (!twitchChat.GetActive())
         {
             StartCoroutine(ShowDealog("Can't connect!", 2f));

@@ -61,12 +61,11 @@ public class TwitchChat : MonoBehaviour {
     //отправка сообщения в игровом режиме
     private void SendTwitchMessage(string message, bool showGame = true)
     {
-        string messagee = message;
         if (showGame)
         {
-            messagee = "StinkyCheese " + messagee;
+            message = "StinkyCheese " + message;
         }
-        sendMessageQueue.Enqueue(messagee);
+        sendMessageQueue.Enqueue(message);
     }
 
     //подключение к Twitch 

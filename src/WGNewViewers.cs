@@ -18,9 +18,9 @@ public class WGNewViewers : MonoBehaviour
         backSpawnPoint = SpawnPoint;
 
 
-        GameObject messages = Instantiate(newViewer, transform.GetChild(1).GetChild(SpawnPoint).transform.position, Quaternion.identity, transform.GetChild(1).GetChild(SpawnPoint));
+        GameObject viewer = Instantiate(newViewer, transform.GetChild(1).GetChild(SpawnPoint).position, Quaternion.identity, transform.GetChild(1).GetChild(SpawnPoint));
 
-        messages.transform.GetChild(0).gameObject.GetComponent<Text>().text = name;
+        viewer.transform.GetChild(0).GetComponent<Text>().text = name;
     }
 
 }

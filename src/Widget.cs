@@ -39,14 +39,14 @@ public class Widget : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHa
         {
             gameObject.SetActive(true);
         }
-        EditForm.gameObject.SetActive(true);
+        EditForm.SetActive(true);
         IsEdit = true;
     }
 
     public void StopEditMe()
     {
         gameObject.SetActive(StandartActive);
-        EditForm.gameObject.SetActive(false);
+        EditForm.SetActive(false);
         IsEdit = false;
     }
 
